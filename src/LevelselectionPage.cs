@@ -74,6 +74,10 @@ public class LevelselectionPage : MonoBehaviour {
 	public void ShowUpgradePage()
 	{
 
+		if(UIManager.Obj)
+		{
+			UIManager.Obj.ShowUpgradePage();
+		}
 	}
 	public void SelectLevel(int Index)
 	{

@@ -222,8 +222,8 @@ public class UpgradePage : MonoBehaviour
 
 	public void UnlockAllCars ()
 	{
-		if (Btm_IABManager.mee) {
-			Btm_IABManager.mee.BUY (1);
+		if (Zenritro_IABManager.mee) {
+			Zenritro_IABManager.mee.BUY (1);
 		}
 	}
 
