@@ -33,8 +33,8 @@ public class UpgradePage : MonoBehaviour
 	public SkinnedMeshRenderer Character;
 
 	Vector3[] posi = new Vector3[15];
-	int CharIndex = 6;
-	int CarIndex = 3;
+	int CharCount = 6;
+	int CarCount = 3;
 
 	// Use this for initialization
 	void Start ()
@@ -79,10 +79,10 @@ public class UpgradePage : MonoBehaviour
 		}		
 		// Models cycle by Index modulo 3 cars and 6 characters, while CarMat is indexed by Index
 		// directly. For example, Index 7 shows car model 1 with CarMat[7] and CharMat[1].
-		Car [Index % CarIndex].transform.parent.gameObject.SetActive (true);
-		Car [Index % CarIndex].material = CarMat [Index];
+		Car [Index % CarCount].transform.parent.gameObject.SetActive (true);
+		Car [Index % CarCount].material = CarMat [Index];
 
-		Character.material = CharMat [Index % CharIndex];
+		Character.material = CharMat [Index % CharCount];
 
 
 	}
