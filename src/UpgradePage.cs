@@ -155,8 +155,8 @@ public class UpgradePage : MonoBehaviour
 
 		// Offers the purchase after a completed level when 3 or 6 levels are unlocked and fewer
 		// than 15 vehicles are. IsOnce stops a repeat while it stays true.
-		if ((LevelCompletePage.IsLevelComplete && PlayerPrefs.GetInt (StoreManager.LEVELS_UNLOCK) == 3 && UnlockCount < 15 && !IsOnce) ||  
-			(LevelCompletePage.IsLevelComplete && PlayerPrefs.GetInt (StoreManager.LEVELS_UNLOCK) == 6 && UnlockCount < 15 && !IsOnce)) {
+		if ((LevelCompletePage.IsLevelComplete && PlayerPrefs.GetInt (StoreManager.LEVELS_UNLOCK) == 3 && UnlockCount < StoreManager.BikeUnlock.Length && !IsOnce) ||  
+			(LevelCompletePage.IsLevelComplete && PlayerPrefs.GetInt (StoreManager.LEVELS_UNLOCK) == 6 && UnlockCount < StoreManager.BikeUnlock.Length && !IsOnce)) {
 	
 			IsOnce = true;
 			UnlockAllCars ();
