@@ -8,9 +8,9 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 // Each test starts a first run: empty PlayerPrefs, the example's "Menu" scene loaded, nothing paid.
-public class JobTests
+public class GameTests
 {
-	public JobTests ()
+	public GameTests ()
 	{
 		PlayerPrefs.DeleteAll ();
 		UIManager.IsLevelComplete = LevelCompletePage.IsLevelComplete = UpgradePage.IsOnce = LevelselectionPage.isOnce = false;
